@@ -24,7 +24,7 @@ public class FadeManager : MonoBehaviour
         instance = this;
     }
 
-    public void DoFade(CanvasGroup from, CanvasGroup to, Action cb = null)
+    public void DoFade(CanvasGroup from, CanvasGroup to = null, Action cb = null)
     {
         // The callback is stored after the coroutine starts, which works only because Fade first
         // yields to FadeOut or FadeIn before reading callBack.
