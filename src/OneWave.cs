@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class OneWave
+{
+    public int BaseReward;
+    public int BaseXP;
+}
