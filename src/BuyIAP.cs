@@ -35,7 +35,7 @@ public class BuyIAP : MonoBehaviour
     /// </summary>
     public void setData(IAPData _myData = null)
     {
-        inPossession.text = "You already own " + iapFunctions.IAPuses[currIndex].ToString() + " of these.";
+        inPossession.text = "You already own " + iapFunctions.IAPuses[_myData == null ? currIndex : _myData.IAPIndex].ToString() + " of these.";
 
         if (_myData == null)
             return;

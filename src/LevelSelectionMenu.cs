@@ -122,9 +122,8 @@ public class LevelSelectionMenu : MonoBehaviour
             return;
         }
 
-        // Tier is taken from the last digit of the level, so levels 10 to 19 give 0 to 9 minus 1.
-        // Level 10 gives -1, which puts the window at +900.
-        var preferedTier = Account.instance.CampaignLevel % 10 - 1;
+        // Tiers are ten levels each: levels 10 to 19 give tier 1, which puts the window at -900.
+        var preferedTier = Account.instance.CampaignLevel / 10;
         var dist = preferedTier * -900;
         DragableWindow.transform.localPosition = new Vector3(dist, DragableWindow.transform.localPosition.y, DragableWindow.transform.localPosition.z);
   
@@ -147,7 +146,7 @@ public class LevelSelectionMenu : MonoBehaviour
         // direction even if rounding would snap back.
         if (preferedPos == curTier && Mathf.Abs(preferedTier - preferedPos) > 0.15f)
         {
-            if (Mathf.Sign(preferedTier - preferedPos) < 0.0f && preferedPos != 3)
+            if (Mathf.Sign(preferedTier - preferedPos) < 0.0f && preferedPos != -3)
             {
                 Debug.Log("HigherTier!");
                 preferedPos--;

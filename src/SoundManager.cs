@@ -61,8 +61,8 @@ public class SoundManager : MonoBehaviour
 
     #endregion
     /// <summary>
-    /// Applies the saved mute flags from Account; does nothing while Account.instance is null. Only
-    /// MenuMusic and the fx array are touched, so Action and Sneak music ignore the music flag.
+    /// Applies the saved mute flags from Account to all music and the fx array; does nothing while
+    /// Account.instance is null.
     /// </summary>
     public void SetMusic()
     {
@@ -72,6 +72,8 @@ public class SoundManager : MonoBehaviour
 
 
         MenuMusic.mute = Account.instance.MuteMusic;
+        ActionMusic.mute = Account.instance.MuteMusic;
+        SneakMusic.mute = Account.instance.MuteMusic;
 
 
 
