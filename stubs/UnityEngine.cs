@@ -16,8 +16,9 @@ namespace UnityEngine
         internal bool destroyed;
 
         public static implicit operator bool(Object o) => o != null;
-        // As in Unity, a destroyed object equals null.
-        public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (a is null || a.destroyed) && (b is null || b.destroyed);
+        // As in Unity, a destroyed object, or a component of one, equals null.
+        public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || Gone(a) && Gone(b);
+        static bool Gone(Object o) => o is null || o.destroyed || o is Component c && c.gameObject.destroyed;
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => base.Equals(o);
         public override int GetHashCode() => base.GetHashCode();
