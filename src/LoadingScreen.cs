@@ -6,7 +6,7 @@ public class LoadingScreen : MonoBehaviour
 {
     public static LoadingScreen Instance;
     public GameObject Screen;
-    public float Duration = 1f;
+    public float Duration = 2f;
 
     public void Init()
     {
