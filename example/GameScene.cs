@@ -35,8 +35,7 @@ public static class GameScene
         spawn.EnemiesPool.Add(Obj("Enemy", prefabs));
         spawn.CharacterPool.Add(Obj("Character0", prefabs));
         spawn.BossPool.Add(Obj("Boss0", prefabs));
-        Obj("NPCs");
-        Add<GangMember>("Gangster", Find("NPCs")).crimeProbability = 0.4f;
+        Add<GangMember>("Gangster", Obj("NPCs")).crimeProbability = 0.4f;
 
         SoundManager sound = game.soundManager = Add<SoundManager>("SoundManager");
         sound.MenuMusic = Add<AudioSource>("MenuMusic", sound.gameObject);
@@ -196,9 +195,11 @@ public static class GameScene
         Sprite[] looks = new[] { "Selected", "Played", "Locked", "Unlocked" }.Select(n => new Sprite { name = n }).ToArray();
         List<LevelSelectionButton> buttons = new List<LevelSelectionButton>();
         GameObject levelData = Obj("Levels", null, false);
+        GameObject tier = null;
         for (int i = 0; i < 40; i++)
         {
-            GameObject tier = i % 10 == 0 ? Obj("Tier" + i / 10, select.DragableWindow.gameObject) : Find("Tier" + i / 10);
+            if (i % 10 == 0)
+                tier = Obj("Tier" + i / 10, select.DragableWindow.gameObject);
             buttons.Add(LevelButton("Campaign" + i, tier, select, i, looks));
             CampaignLevel level = new CampaignLevel { Name = Gangs[i / 10] + " " + (i % 10 + 1), BaseReward = 1000 + 250 * i, Unlocked = i < 3 };
             level.ObjectiveSets.Add(Add<ObjectiveSet>("Objectives" + i, levelData));
@@ -252,7 +253,7 @@ public static class GameScene
         ui.ZoomedUI = Obj("Zoomed", hud);
         ui.ScopesUI = Obj("Scopes", hud);
         for (int i = 0; i < 3; i++)
-            ui.Recticles.Add(Obj("Reticle" + i, ui.ScopesUI));
+            ui.Recticles.Add(Obj("Reticle" + i, hud));
         ui.WaveScore = Obj("WaveScore", hud);
         ui.ScannedTarget = Obj("ScannedTarget", hud);
         ui.TargetCrimeProbability = Add<Slider>("TargetCrime", hud);

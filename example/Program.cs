@@ -7,7 +7,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The host: starts the scene, prints the screen, then reads clicks, one a line:
-/// "object method [arguments]" calls a public method of the named object or of a component on it.
+/// "object method [arguments]" calls a public method of the named object or of a component on it;
+/// "object field value" sets a public field, as the scene or the rest of the game would.
 /// </summary>
 public static class Program
 {
@@ -20,13 +21,12 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length < 2)
-                continue;
             Console.WriteLine("> " + line);
             try
             {
-                Click(words[0], words[1], words.Skip(2).ToArray());
+                // Clicks on one line, split by ';', come in the same frame.
+                foreach (string[] words in line.Split(';').Select(c => c.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Where(w => w.Length > 1))
+                    Click(words[0], words[1], words.Skip(2).ToArray());
                 Engine.Run(90);
             }
             catch (Exception e)
@@ -49,6 +49,12 @@ public static class Program
         {
             MethodInfo m = part.GetType().GetMethods().FirstOrDefault(x => x.Name == method
                 && x.GetParameters().Count(p => !p.IsOut) >= arguments.Length);
+            FieldInfo field = part.GetType().GetField(method);
+            if (field != null && arguments.Length == 1)
+            {
+                field.SetValue(part, Convert(arguments[0], field.FieldType));
+                return;
+            }
             if (m == null)
                 continue;
             int next = 0;
@@ -59,7 +65,7 @@ public static class Program
                 Console.WriteLine("Returned " + ((result as UnityEngine.Object)?.name ?? result));
             return;
         }
-        Console.WriteLine("No method " + method + " on " + objectName);
+        Console.WriteLine("No method or field " + method + " on " + objectName);
     }
 
     /// <summary>

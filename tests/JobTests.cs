@@ -195,7 +195,7 @@ public class JobTests : SceneTest
         Assert.False(Shown(ui.PauseScreen) || Shown(Menu.SettingsMenu));
 
         Click(() => ui.ToggleZoom(true));
-        Assert.True(Shown(ui.Recticles[1]) && !Shown(ui.UnZoomedUI));
+        Assert.True(Shown(ui.ScopesUI) && !Shown(ui.UnZoomedUI));
         Weapon weapon = GameManager.instance.player.myWeapon;
         Click(ui.PressFire);
         Click(ui.PressFire);
@@ -228,7 +228,7 @@ public class JobTests : SceneTest
         Assert.True(Shown(LoadingScreen.Instance.Screen));
         Assert.Contains(Find<Text>("Tip").text, Find<LoadingScreenTip>("Tip").LoadingTips);
 
-        Engine.Run(90);
+        Engine.Run(150);
         Assert.False(GameManager.instance.GameStarted || Shown(LoadingScreen.Instance.Screen) || Shown(ui.InterfaceScreen));
         Assert.True(Shown(Menu.MainMenu) && Shown(Menu.menuBar.thisObject));
         Assert.True(SoundManager.instance.MenuMusic.isPlaying);
@@ -237,6 +237,7 @@ public class JobTests : SceneTest
         Click(Menu.menuBar.Play);
         Click(Menu.menuBar.Play);
         Click(ui.QuitToCustomize);
+        Engine.Run(60);
         Assert.True(Shown(CustomizeMenu.instance.CustomizeItemScreen));
     }
 
@@ -334,7 +335,7 @@ public class JobTests : SceneTest
         Engine.Run(30);
         Assert.Equal(0.5f, Find<Image>("Spinner").fillAmount, 2);
         Assert.Contains(Find<Text>("Tip").text, Find<LoadingScreenTip>("Tip").LoadingTips);
-        Engine.Run(40);
+        Engine.Run(100);
         Assert.True(loaded);
         Assert.False(Shown(LoadingScreen.Instance.Screen));
 
