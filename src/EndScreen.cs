@@ -141,21 +141,19 @@ public class EndScreen : MonoBehaviour
             }
         }
 
-        // In infinite waves the base wave values overwrite the labels, including the par sum and
-        // lose-screen zeros.
-        if (WaveManager.instance.currSettings != null)
+        // After a win in infinite waves the base wave values replace the labels, plus any par bonus.
+        if (won && WaveManager.instance.currSettings != null)
         {
             if (WaveManager.instance.currSettings.spawnStyle == WaveSettings.WavesStyle.Infinit)
             {
                 OneWave oneWave = WaveManager.instance.currSettings.currOneWave;
-                SoftReward.text = oneWave.BaseReward.ToString();
+                SoftReward.text = (oneWave.BaseReward + (ParReward.activeSelf ? stats.ParReward : 0)).ToString();
                 XPReward.text = oneWave.BaseXP.ToString();
             }
         }
 
-        // Re-enables the video button for every result, overriding the daily and defeat settings
-        // above.
-        VideoReward.SetActive(true);
+        // The video bonus is offered only after a campaign win.
+        VideoReward.SetActive(won && !stats.isDaily);
         VideoAmount.gameObject.SetActive(false);
 
         FadeManager.instance.DoFade(null, EndScreenHolder.gameObject.GetComponent<CanvasGroup>());

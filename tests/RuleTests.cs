@@ -59,7 +59,7 @@ public class EndScreenRules : SceneTest
         Assert.Equal(2, Account.instance.CartelTokens);
         Assert.Equal("15", End.HardReward.text);
         Assert.True(End.tokenImages[0].enabled && End.tokenImages[2].enabled && !End.tokenImages[1].enabled);
-        Assert.True(Shown(End.HardCurrency) && !Shown(End.SoftCurrency) && !Shown(End.ShotsFiredText.gameObject));
+        Assert.True(Shown(End.HardCurrency) && !Shown(End.SoftCurrency) && !Shown(End.ShotsFiredText.gameObject) && !Shown(End.VideoReward));
     }
 
     [Theory]
@@ -72,6 +72,7 @@ public class EndScreenRules : SceneTest
         Assert.Equal(header, End.LoseHeader.text);
         Assert.Equal(!daily, End.LoseRetry.activeSelf);
         Assert.Equal("0", End.SoftReward.text);
+        Assert.False(Shown(End.VideoReward));
     }
 
     [Fact]
