@@ -6,8 +6,8 @@ public class ExclamationTween : MonoBehaviour
     public Tween myTween;
 
     /// <summary>
-    /// Loops a relative scale-up of 0.3 over 0.7 s forever, yoyo; killed on disable so re-enabling
-    /// won't stack tweens.
+    /// Loops a relative scale-up of 0.3 over 0.7 s forever, yoyo; rewound to its start scale and
+    /// killed on disable so re-enabling won't stack tweens or scale.
     /// </summary>
     private void OnEnable()
     {
@@ -16,6 +16,7 @@ public class ExclamationTween : MonoBehaviour
 
     private void OnDisable()
     {
+       myTween.Rewind();
        myTween.Kill();
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for DOTween (DG.Tweening): float tweens that move their value frame by frame (linear, or
-// along a curve), loop back and forth, call back at each loop's end and stop when killed. A hidden
-// object of the player loop updates them, in unscaled time.
+// along a curve), loop back and forth, call back at each loop's end, rewind and stop when killed. A
+// hidden object of the player loop updates them, in unscaled time.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,6 +37,17 @@ namespace DG.Tweening
         }
 
         public void Kill() => killed = true;
+
+        /// <summary>
+        /// Puts the value back where the tween started, as at its first loop.
+        /// </summary>
+        public void Rewind()
+        {
+            if (started)
+                setter(from);
+            elapsed = 0;
+            completedLoops = 0;
+        }
 
         public Tween SetRelative()
         {
