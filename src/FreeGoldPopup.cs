@@ -18,8 +18,8 @@ public class FreeGoldPopup : MonoBehaviour {
         {
             // DayOfYear is compared alone, so the same day number in a different year counts as
             // already shown.
-            int dayOfMonth = DateTime.Now.DayOfYear;
-            if (dayOfMonth != PlayerPrefs.GetInt("FreeGoldDay",-1))
+            int dayOfYear = DateTime.Now.DayOfYear;
+            if (dayOfYear != PlayerPrefs.GetInt("FreeGoldDay",-1))
             {
                 Show();
             }
