@@ -132,8 +132,7 @@ public class ConfirmPurchase : MonoBehaviour
 
     void EnoughTokens(int token)
     {
-        string amount = MenuManager.instance.ConvertToSortedString(Amount);
-        AmountLabel.text = amount;
+        AmountLabel.text = MenuManager.instance.ConvertToSortedString(Amount);
         SoftIcon.SetActive(false);
         HardIcon.SetActive(false);
         foreach (GameObject icon in Tokens)
@@ -149,8 +148,7 @@ public class ConfirmPurchase : MonoBehaviour
 
     void EnoughCurrency()
     {
-        string amount = MenuManager.instance.ConvertToSortedString(Amount);
-        AmountLabel.text = amount;
+        AmountLabel.text = MenuManager.instance.ConvertToSortedString(Amount);
         SoftIcon.SetActive(withSoft);
         HardIcon.SetActive(!withSoft);
         foreach (GameObject icon in Tokens)

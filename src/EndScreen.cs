@@ -191,8 +191,7 @@ public class EndScreen : MonoBehaviour
         float sec = Mathf.Floor(time % 60f);
         float minutes = Mathf.Floor(time / 60f);
         builder.AppendFormat("{0:00}:{1:00}", minutes, sec);
-        string formatted = builder.ToString();
-        return formatted;
+        return builder.ToString();
     }
 
     public void CloseEndScreen()

@@ -217,9 +217,6 @@ public class LevelSelectionMenu : MonoBehaviour
         SelectedIsDaily = false;
         if (LevelManager.instance.Campaign[SelectedButton] != null)
         {
-            int GoldReward = 0;
-            int StoneReward = 0;
-
             SoftIcon.SetActive(true);
             HardIcon.SetActive(false);
             Reward_SoftCurrencyText.text = MM.ConvertToSortedString(LevelManager.instance.Campaign[SelectedButton].BaseReward);

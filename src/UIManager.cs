@@ -276,6 +276,6 @@ public class UIManager : MonoBehaviour
     public string ConvertToTime(float time)
     {
 
-        return string.Format("{0:0}:{1:00}", Mathf.Floor(time / 60), Mathf.Floor(time % 60)); ;
+        return string.Format("{0:0}:{1:00}", Mathf.Floor(time / 60), Mathf.Floor(time % 60));
     }
 }
