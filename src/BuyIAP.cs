@@ -81,11 +81,11 @@ public class BuyIAP : MonoBehaviour
 
         if (buyWithSoft)
         {
-            Analytics.gua.sendEventHit(string.Format("Bought IAP with Soft Currency"), myData.Name, null, -1);
+            Analytics.gua.sendEventHit("Bought IAP with Soft Currency", myData.Name, null, -1);
         }
         else
         {
-            Analytics.gua.sendEventHit(string.Format("Bought IAP with Hard Currency"), myData.Name, null, -1);
+            Analytics.gua.sendEventHit("Bought IAP with Hard Currency", myData.Name, null, -1);
         }
     }
 }

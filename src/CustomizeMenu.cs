@@ -226,11 +226,11 @@ public class CustomizeMenu : MonoBehaviour {
 
         if (buyingItemWithSoft)
         {
-            Analytics.gua.sendEventHit(string.Format("Bought Weapon with Soft Currency"), curItem.Name, null, -1);
+            Analytics.gua.sendEventHit("Bought Weapon with Soft Currency", curItem.Name, null, -1);
         }
         else
         {
-            Analytics.gua.sendEventHit(string.Format("Bought Weapon with Hard Currency"), curItem.Name, null, -1);
+            Analytics.gua.sendEventHit("Bought Weapon with Hard Currency", curItem.Name, null, -1);
         }
     }
 

@@ -168,7 +168,7 @@ public class EndScreen : MonoBehaviour
 
     public void ShowRewardVideo()
     {
-        Analytics.gua.sendEventHit(string.Format("Video Ad"), string.Format("Clicked Double Reward"), null, -1);
+        Analytics.gua.sendEventHit("Video Ad", "Clicked Double Reward", null, -1);
         VideoAdHandler.instance.ShowAdvertisement(RewardVideoCallback);
     }
 
@@ -182,7 +182,7 @@ public class EndScreen : MonoBehaviour
         VideoAmount.gameObject.SetActive(true);
         Account.instance.SoftCurrency += curStats.VideoReward;
         Account.instance.Save();
-        Analytics.gua.sendEventHit(string.Format("Video Ad"), string.Format("Complete Double Reward"), null, -1);
+        Analytics.gua.sendEventHit("Video Ad", "Complete Double Reward", null, -1);
     }
 
     string getTime(float time)
