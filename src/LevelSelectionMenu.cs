@@ -75,16 +75,16 @@ public class LevelSelectionMenu : MonoBehaviour
     {
         for (int i = 0; i < LevelManager.instance.Daily.Count; i++)
         {
-            WaveSettings e = LevelManager.instance.Daily[i];
-            if(!e.cooldownStarted)
+            WaveSettings daily = LevelManager.instance.Daily[i];
+            if(!daily.cooldownStarted)
             {
                 continue;
             }
             // Any change of day ends the cooldown, even less than 24 hours after it started.
-            if (Mathf.Abs(System.DateTime.Now.DayOfYear - e.cooldownStartDay) > 0)
+            if (Mathf.Abs(System.DateTime.Now.DayOfYear - daily.cooldownStartDay) > 0)
             {
                 //reset, finished cooldown
-                TimerCompleted(e, i);
+                TimerCompleted(daily, i);
                 // Returns after one completion, so any other timers that finished are handled on
                 // later ticks.
                 return;
@@ -95,11 +95,11 @@ public class LevelSelectionMenu : MonoBehaviour
             int now = System.DateTime.Now.Hour * 3600 + System.DateTime.Now.Minute * 60 + System.DateTime.Now.Second;
             // Remaining seconds. For example, a start at 3600 and now at 7200 gives 82800, shown
             // as 23:00:00.
-            int diff = (e.cooldownStartTime + total) - now;
+            int diff = (daily.cooldownStartTime + total) - now;
 
-            if(e.cooldownStartTime + total <= now)
+            if(daily.cooldownStartTime + total <= now)
             {
-                TimerCompleted(e,i);
+                TimerCompleted(daily,i);
             }
             else
             {
